@@ -1,0 +1,5 @@
+// Pickup kinds: indexes into WaveSpawner.pickups; the weapons match extraWeapon.weaponPicked.
+public enum EntityTag
+{
+    coin, TNTbig, TNTsmall, mine, bomb
+}
