@@ -124,15 +124,16 @@ namespace UnityEngine
 
         static void Flush()
         {
-            if (loading) return;
-            while (pending.Count > 0)
-            {
-                GameObject g = pending[0];
-                pending.RemoveAt(0);
-                g.awake = true;
-                if (g.activeInHierarchy)
-                    foreach (Component c in g.components.ToList()) Wake(c);
-            }
+            if (!loading)
+                while (pending.Count > 0) WakeObject(pending[0]);
+        }
+
+        static void WakeObject(GameObject g)
+        {
+            pending.Remove(g);
+            g.awake = true;
+            if (g.activeInHierarchy)
+                foreach (Component c in g.components.ToList()) Wake(c);
         }
 
         internal static void Wake(Component c)
@@ -295,7 +296,8 @@ namespace UnityEngine
             foreach (var pair in map)
                 if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
             beforeWake?.Invoke(copy);
-            Flush();
+            if (!loading)
+                foreach (GameObject g in Hierarchy(copy)) WakeObject(g);
             return copy;
         }
 
