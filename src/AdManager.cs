@@ -45,6 +45,7 @@ public class AdManager : MonoBehaviour {
         isRevive = false;
 		rewardBasedVideo = RewardBasedVideoAd.Instance;
 		rewardBasedVideo.OnAdRewarded += this.HandleRewardBasedVideoRewarded;
+		rewardBasedVideo.OnAdClosed += this.HandleRewardBasedVideoClosed;
 		
 		requestBanner ();
         requestBanner2();
@@ -160,6 +161,7 @@ public class AdManager : MonoBehaviour {
         if (isRevive)
         {
             GameManager.rewarded = true;
+            isRevive = false;
         }
         else
         {

@@ -539,10 +539,7 @@ public class WaveSpawner : MonoBehaviour {
 
 			Dictionary<string, int> dict = new Dictionary<string, int>();
 			int botKills=bot.GetComponent<AItoktok> ().getKills();
-			// A fresh random name is chosen here, so the final board may show a different bot name
-			// from the one on the in-game board.
-			string nameBot=botNames[UnityEngine.Random.Range(0,botNames.Length)]+UnityEngine.Random.Range(50,6000).ToString();
-			dict.Add(nameBot,botKills);
+			dict.Add(botName,botKills);
 			dict.Add(PlayerPrefs.GetString("PlayerName", "You"),onlineKills);
 
 			var resultDict = dict.OrderByDescending(pair => pair.Value).Take(2).ToDictionary(pair => pair.Key, pair => pair.Value);
