@@ -147,8 +147,8 @@ public static class Scenes
         car.AddComponent<RCC_CarControllerV3>();
         HealthControl health = car.AddComponent<HealthControl>();
         Make("WeaponEmitter", car, new Vector3(0, 1, 3));
-        Make("BulletEmitter1", car, new Vector3(-0.5f, 1, 3));
-        Make("BulletEmitter2", car, new Vector3(0.5f, 1, 3));
+        Make("BulletEmitter1", car, new Vector3(-0.8f, 1, 3));
+        Make("BulletEmitter2", car, new Vector3(0.8f, 1, 3));
         Make("Body", car);
         GameObject skin = Make("Skin", car);
         Make("Mesh", skin).AddComponent<MeshRenderer>();
@@ -261,7 +261,7 @@ public static class Scenes
         GameObject pause = Make("PauseButton", gamePanel);
         pause.AddComponent<Button>();
         Label("FPS", gamePanel).gameObject.AddComponent<FPScounter>();
-        Make("Arrow", gamePanel, new Vector3(0, 0, 0)).AddComponent<arrowPointer>();
+        Make("Arrow", cam, new Vector3(0, -2, 6)).AddComponent<arrowPointer>();
 
         GameObject pausePanel = Make("PausePanel", canvas, false);
         Slider volSolo = Make("Volume", pausePanel).AddComponent<Slider>();

@@ -1,6 +1,7 @@
 // Stand-in for the Google Mobile Ads SDK: banners, interstitials and the rewarded video. No ad
 // network: a load completes on the next frame, and showing is only recorded.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -34,15 +35,13 @@ namespace GoogleMobileAds.Api
     public class BannerView
     {
         public event EventHandler<EventArgs> OnAdLoaded;
-        public AdPosition position;
         public bool isShown;
-        public static BannerView last;
+        static Dictionary<AdPosition, BannerView> placed = new Dictionary<AdPosition, BannerView>();
+        static BannerView() { Engine.onReset += () => placed.Clear(); }
 
-        public BannerView(string adUnitId, AdSize adSize, AdPosition position)
-        {
-            this.position = position;
-            last = this;
-        }
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { placed[position] = this; }
+        // Host: the newest banner at that position.
+        public static BannerView At(AdPosition position) { return placed[position]; }
 
         // A loaded banner shows itself, as the SDK's does.
         public void LoadAd(AdRequest request)
@@ -74,21 +73,33 @@ namespace GoogleMobileAds.Api
     {
         public event EventHandler<Reward> OnAdRewarded;
         public event EventHandler<EventArgs> OnAdClosed;
-        bool loaded;
+        bool loaded, showing;
         // The reward configured for the ad unit.
         public static Reward reward = new Reward { Type = "coins", Amount = 50 };
 
         public static RewardBasedVideoAd Instance { get; private set; } = new RewardBasedVideoAd();
         static RewardBasedVideoAd() { Engine.onReset += () => Instance = new RewardBasedVideoAd(); }
 
-        public void LoadAd(AdRequest request, string adUnitId) { Engine.NextFrame(() => loaded = true); }
+        // One video at a time: a load asked for while one is showing is not taken, so the next
+        // video is loaded once it has closed.
+        public void LoadAd(AdRequest request, string adUnitId)
+        {
+            if (!showing) Engine.NextFrame(() => loaded = true);
+        }
         public bool IsLoaded() { return loaded; }
+
+        // The video plays out on the next frame: the reward, then the close.
         public void Show()
         {
             if (!loaded) return;
             loaded = false;
-            OnAdRewarded?.Invoke(this, reward);
-            OnAdClosed?.Invoke(this, EventArgs.Empty);
+            showing = true;
+            Engine.NextFrame(() =>
+            {
+                OnAdRewarded?.Invoke(this, reward);
+                showing = false;
+                OnAdClosed?.Invoke(this, EventArgs.Empty);
+            });
         }
     }
 }
