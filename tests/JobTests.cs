@@ -274,13 +274,14 @@ public class JobTests
         Play.Launch("solo", 0.5f);
         GameObject[] coins = Play.Named("Coin(Clone)");
         Assert.Equal(6, coins.Length);
+        int before = WaveSpawner.coins;
         coins[0].transform.position = Play.Player.transform.position;
         Play.Run(0.02f);
-        Assert.Equal("1", Play.Text("CoinText"));
+        Assert.Equal((before + 1).ToString(), Play.Text("CoinText"));
         Assert.True(coins[0] == null);
         Assert.Equal(6, Play.Named("Coin(Clone)").Length);
         Play.Hurt(Play.Player, 100);
-        Assert.Equal(1, PlayerPrefs.GetInt("Coins"));
+        Assert.Equal(before + 1, PlayerPrefs.GetInt("Coins"));
     }
 
     [Fact]

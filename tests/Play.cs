@@ -10,6 +10,7 @@ static class Play
 {
     public static void Launch(string mode, float seconds)
     {
+        Random.InitState(7);
         Scenes.Launch(mode);
         Run(seconds);
     }
