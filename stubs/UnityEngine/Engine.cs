@@ -45,8 +45,8 @@ namespace UnityEngine
         // Host: ends every object (OnDestroy runs) and clears all engine and stand-in state.
         public static void Reset()
         {
-            foreach (GameObject g in objects.ToList()) DestroyNow(g);
-            objects.Clear(); pending.Clear(); toStart.Clear(); coroutines.Clear(); destroys.Clear(); nextFrame.Clear();
+            Unload(g => true);
+            loading = false; pending.Clear(); toStart.Clear(); coroutines.Clear(); destroys.Clear(); nextFrame.Clear();
             Time.Reset();
             sceneName = ""; sceneToLoad = null;
             onReset?.Invoke();
@@ -107,13 +107,20 @@ namespace UnityEngine
 
         static void Load(string name)
         {
-            foreach (GameObject g in objects.Where(o => !o.transform.root.gameObject.keep).ToList()) DestroyNow(g);
+            Unload(g => !g.transform.root.gameObject.keep);
             sceneName = name;
-            loading = true;
             try { builders[name](); }
             finally { loading = false; }
             Flush();
             DoDestroys(true);
+        }
+
+        // What OnDestroy spawns while a scene closes goes with it, unwoken.
+        static void Unload(Func<GameObject, bool> leaving)
+        {
+            loading = true;
+            while (objects.Any(leaving))
+                foreach (GameObject g in objects.Where(leaving).ToList()) DestroyNow(g);
         }
 
         internal static void Register(GameObject g)
