@@ -157,7 +157,7 @@ public class RuleTests
     public void MatchesKeepTimeRunningOnPauseAndHaveNoArrow()
     {
         Play.Launch("bot", 0.1f);
-        Assert.Null(arrowPointer.S == null ? null : GameObject.Find("Arrow"));
+        Assert.False(Play.Shown("Arrow"));
         GameManager.instance.Pause();
         Assert.Equal(1, Time.timeScale);
         Assert.True(Play.Shown("MultiplayerPausePanel"));
