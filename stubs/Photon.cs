@@ -20,7 +20,7 @@ namespace ExitGames.Client.Photon
 
 public class PunRPC : Attribute { }
 
-public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllViaServer, AllBufferedViaServer }
+public enum PhotonTargets { All, Others }
 
 public class PhotonPlayer
 {

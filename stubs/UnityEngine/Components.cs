@@ -42,13 +42,12 @@ namespace UnityEngine
     public class MeshRenderer : Component
     {
         Material own;
-        public Material sharedMaterial;
         // Reading .material gives this renderer its own instance, as Unity does.
         public Material material
         {
             get
             {
-                if (own == null) own = new Material { name = sharedMaterial?.name + " (Instance)", color = sharedMaterial != null ? sharedMaterial.color : Color.white };
+                if (own == null) own = new Material();
                 return own;
             }
         }
@@ -121,7 +120,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") { return prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         public static void SetInt(string key, int value) { prefs[key] = value; }
         public static void SetFloat(string key, float value) { prefs[key] = value; }
-        public static void SetString(string key, string value) { prefs[key] = value; }
     }
 
     public static class Resources

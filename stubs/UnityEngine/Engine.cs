@@ -357,7 +357,6 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public static float deltaTime { get; private set; }
         public static int frameCount { get; private set; }
-        public static float time { get { return (float)timeD; } }
 
         internal static void Reset() { timeD = realtimeD = 0; timeScale = 1; deltaTime = 0; frameCount = 0; }
         internal static void Advance()

@@ -15,7 +15,7 @@ namespace UnityEngine
 
     public class SphereCollider : Collider { }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Impulse }
 
     public class Rigidbody : Component
     {
@@ -25,9 +25,7 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force, ForceMode mode)
         {
-            float dt = Engine.FrameTime;
-            velocity = velocity + (mode == ForceMode.Impulse ? force / mass : mode == ForceMode.Force ? force * dt / mass
-                : mode == ForceMode.Acceleration ? force * dt : force);
+            velocity = velocity + (mode == ForceMode.Impulse ? force / mass : force * Engine.FrameTime / mass);
         }
     }
 
