@@ -109,6 +109,12 @@ public class PhotonPlayerScript : MonoBehaviour {
         }
     }
 
+    // Every client's board follows the players' published Kills.
+    void OnPhotonPlayerPropertiesChanged(object[] playerAndUpdatedProps)
+    {
+        FindObjectOfType<WaveSpawner>().UpdateScoreBoard();
+    }
+
     [PunRPC]
     void respawnPick(int item)
     {

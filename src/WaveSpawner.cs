@@ -628,6 +628,7 @@ public class WaveSpawner : MonoBehaviour {
 	public void addKillBot(){
 		cheerSFX.Play ();
 		onlineKills++;
+		killCounter.transform.GetChild (0).GetComponent<Text> ().text = onlineKills.ToString ();
 		// Streak banners fire only on the exact counts 3, 5 and 8; no further ones follow.
 		if (onlineKills == 3) {
 			StartCoroutine (KillStreakPanel (0));

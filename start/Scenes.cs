@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
-    public const int Pickups = 8, Player = 9, RCC = 10;
+    public const int Pickups = 8, Player = 9, RCC = 10, Projectiles = 11;
     public static readonly string[] Modes = { "menu", "solo", "bot", "online", "duo" };
 
     // A fresh launch in `mode`: layers, assets, mode flags, sign-in, the room, then the scene.
@@ -16,6 +16,8 @@ public static class Scenes
         LayerMask.AddLayer("Pickups", Pickups);
         LayerMask.AddLayer("Player", Player);
         LayerMask.AddLayer("RCC", RCC);
+        LayerMask.AddLayer("Projectiles", Projectiles);
+        Physics.IgnoreLayerCollision(Projectiles, Projectiles);
         Engine.AddScene("Menu", Menu);
         Engine.AddScene("Game", Game);
         GameManager.isMultiplayer = mode == "online" || mode == "duo";
@@ -86,6 +88,7 @@ public static class Scenes
     static GameObject Projectile(string name, float radius)
     {
         GameObject p = Make(name);
+        p.layer = Projectiles;
         p.AddComponent<Rigidbody>().useGravity = false;
         SphereCollider collider = p.AddComponent<SphereCollider>();
         collider.radius = radius;

@@ -31,6 +31,7 @@ public class PhotonPlayer
     public void SetCustomProperties(ExitGames.Client.Photon.Hashtable propertiesToSet, ExitGames.Client.Photon.Hashtable expectedValues = null, bool webForward = false)
     {
         foreach (KeyValuePair<object, object> p in propertiesToSet) CustomProperties[p.Key] = p.Value;
+        Engine.BroadcastAll("OnPhotonPlayerPropertiesChanged", new object[] { new object[] { this, propertiesToSet } });
     }
 }
 

@@ -47,7 +47,7 @@ public class JobTests
         Play.Launch("solo", 3.1f);
         GameObject target = Play.Enemies[0];
         Play.Away(Play.Enemies.Skip(1).ToArray());
-        Play.Place(target, 8, 25);
+        Play.Place(target, 0, 25);
         bulletFiring fire = Object.FindObjectOfType<bulletFiring>();
         fire.OnPointerDown(null);
         Play.Run(0.1f);
@@ -296,6 +296,7 @@ public class JobTests
         {
             Play.Hurt(Play.Enemies[0], 100);
             Play.Run(0.02f);
+            Assert.Equal(kill.ToString(), Play.Text("Kills"));
             Assert.Equal(kill == 3, Play.Shown("ThreeKills"));
             Play.Run(3.1f);
         }
@@ -325,7 +326,7 @@ public class JobTests
         Play.Run(1);
         Assert.Equal("1:29", Play.Text("MultiplayerTimer"));
 
-        Play.Place(rival, 8, 25);
+        Play.Place(rival, 0, 30);
         Object.FindObjectOfType<bulletFiring>().OnPointerDown(null);
         Play.Run(0.5f);
         Assert.All(Play.LiveBullets("Bullet"), b => Assert.Equal("Player1", b.GetComponent<BulletBehaviour>().launcherName));
@@ -334,6 +335,8 @@ public class JobTests
         Object.FindObjectOfType<bulletFiring>().OnPointerUp(null);
         Assert.Equal("1", Play.Text("Kills"));
         Assert.Equal(1, PhotonNetwork.player.CustomProperties["Kills"]);
+        Assert.Equal("Player1", Play.Text("Player1_N"));
+        Assert.Equal("1", Play.Text("Player1_S"));
 
         PhotonNetwork.Leave(PhotonNetwork.playerList[1]);
         Assert.True(rival == null);

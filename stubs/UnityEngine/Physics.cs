@@ -1,5 +1,6 @@
 // Stand-in for Unity's physics: sphere colliders, rigidbodies falling onto a flat ground at y = 0,
-// trigger enters, raycasts, overlap queries, layers, and a flat navmesh on the ground.
+// trigger enters, raycasts, overlap queries, layers and the pairs of them that never touch, and a
+// flat navmesh on the ground.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -56,6 +57,13 @@ namespace UnityEngine
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+        static HashSet<(int, int)> ignored = new HashSet<(int, int)>();
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            foreach ((int, int) pair in new[] { (layer1, layer2), (layer2, layer1) })
+                if (ignore) ignored.Add(pair); else ignored.Remove(pair);
+        }
 
         static List<Collider> Colliders()
         {
@@ -82,6 +90,7 @@ namespace UnityEngine
                 {
                     Collider a = all[i], b = all[j];
                     if (!(a.isTrigger || b.isTrigger) || a.transform.root == b.transform.root) continue;
+                    if (ignored.Contains((a.gameObject.layer, b.gameObject.layer))) continue;
                     float r = a.radius + b.radius;
                     if ((a.transform.position - b.transform.position).sqrMagnitude > r * r) continue;
                     now.Add((a, b));
