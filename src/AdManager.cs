@@ -37,6 +37,8 @@ public class AdManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+		// A second AdManager is destroyed in Awake, but Start still runs that frame.
+		if (instance != this) return;
 
 		string appId = "YOUR_ADMOB_APP_ID";
 

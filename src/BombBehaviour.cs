@@ -20,6 +20,7 @@ public class BombBehaviour : MonoBehaviour
     /// </summary>
     LayerMask layerM1 = (1 << 9), layerM2=(1<<10);
     LayerMask layerM12;
+    bool exploded;
     // Start is called before the first frame update
     void Start()
     {
@@ -29,6 +30,8 @@ public class BombBehaviour : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
+        // Several trigger entries can arrive in one frame, before the Destroy takes effect.
+        if (exploded) return;
         // At most 15 colliders are returned; any beyond that are ignored.
         Collider[] hitColliders = new Collider[15];
         int hitit = Physics.OverlapSphereNonAlloc(transform.position, ExplosionRadius, hitColliders, layerM12);
@@ -106,6 +109,7 @@ public class BombBehaviour : MonoBehaviour
 
     void hitSomething()
     {
+        exploded = true;
         //play shockwave effect
         GameObject shockwave = Instantiate(Exp, transform.position, transform.rotation);
         Destroy(shockwave, 1f);

@@ -52,20 +52,20 @@ public class BulletBehaviour : MonoBehaviour
                             if (other.transform.root.GetComponent<PhotonPlayerScript>().myTeam != GameManager.teamNum)
                             {
                                 
-                                hp.TakeDamage(damage);
+                                if (hp != null) hp.TakeDamage(damage);
                             }
                         }
                         else
                         {
                             
-                            hp.TakeDamage(damage); 
+                            if (hp != null) hp.TakeDamage(damage); 
                         } 
                     }
                     hitSomething();
                 }
                 else
                 {
-                    hp.TakeDamage(damage);
+                    if (hp != null) hp.TakeDamage(damage);
                     hitSomething();
                 }
                 

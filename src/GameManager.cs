@@ -63,11 +63,6 @@ public class GameManager : MonoBehaviour
             PlayerCustomProperties.Add("HP", _player.GetComponent<HealthControl>().m_StartingHealth);
             PlayerCustomProperties.Add("Kills", 0);
             PlayerCustomProperties.Add("Name", PlayerPrefs.GetString("PlayerName", PhotonNetwork.player.NickName));
-            // Team is added here from the static teamNum before it is recomputed from playerID
-            // below, so the property can hold the previous value.
-            if (isDuo) PlayerCustomProperties.Add("Team", teamNum);
-
-            _player.GetComponent<PhotonView>().owner.SetCustomProperties(PlayerCustomProperties);
 
             if (isDuo)
             {
@@ -84,6 +79,10 @@ public class GameManager : MonoBehaviour
                 _player.GetComponent<PhotonView>().RPC("assignTeam", PhotonTargets.All, teamNum);
                 _player.GetComponent<PhotonView>().RPC("findFriend", PhotonTargets.All, teamNum);
             }
+            // Team is added once teamNum has been worked out from playerID above.
+            if (isDuo) PlayerCustomProperties.Add("Team", teamNum);
+
+            _player.GetComponent<PhotonView>().owner.SetCustomProperties(PlayerCustomProperties);
 
             _player.GetComponent<PhotonView>().RPC("ChangeName", PhotonTargets.All, SystemInfo.deviceUniqueIdentifier.ToString());
 

@@ -153,10 +153,9 @@ public class WaveSpawner : MonoBehaviour {
 			}
 			currentEnemies = 0;
 			waitEnemies = 0;
-			// Integer math: currentWave * 25 is divided by the whole seconds of waveTime, so a
-			// wave cleared in under one second divides by zero. Example: wave 4 cleared in 20.7s
-			// adds 500 + 100/20 = 505.
-			totalScore += 500 + currentWave * 25 / (int)waveTime;
+			// Integer math: currentWave * 25 is divided by the whole seconds of waveTime, at least
+			// one. Example: wave 4 cleared in 20.7s adds 500 + 100/20 = 505.
+			totalScore += 500 + currentWave * 25 / Mathf.Max (1, (int)waveTime);
 			enemyKilledScore = 0;
 			totalScoreText.text = totalScore.ToString ();
 
@@ -164,6 +163,11 @@ public class WaveSpawner : MonoBehaviour {
 			waveStarted = false;
 			currentWave++;
 			waveTime = 0f;
+			// Clearing the last wave ends the run as a death does.
+			if (currentWave == Waves.Length) {
+				GameManager.instance.EndGame ();
+				return;
+			}
 			//Start next wave by timer
 			betweenWaveTimerPanel.SetActive (true);
 			EnemiesLeftText.gameObject.SetActive (false);
@@ -378,8 +382,7 @@ public class WaveSpawner : MonoBehaviour {
 		enemiesLeft--;
 		if(enemiesLeft <= 0){
 			newWave = true;
-			AdManager.instance.showInterAD ();
-		} else if (currentEnemies != enemyScore) {
+		} else {
 			waitEnemies--;
 			SpawnWave ();
 		}
@@ -498,14 +501,14 @@ public class WaveSpawner : MonoBehaviour {
 			var resultDict = dict.OrderByDescending(pair => pair.Value).Take(players.Length).ToDictionary(pair => pair.Key, pair => pair.Value);
 
 
-			// A win is judged by the top entry's name matching the saved name. In duo the local
-			// player is listed as "You", so this only matches when that is also the saved name.
-			if (resultDict.First ().Key == PlayerPrefs.GetString ("PlayerName", "You")) {
+			// In duo a win is judged by the team totals, otherwise by the top entry's name matching
+			// the saved name.
+			if (GameManager.isDuo ? myTeamScore > enemyTeamScore : resultDict.First ().Key == PlayerPrefs.GetString ("PlayerName", "You")) {
 				winLoseGame.transform.GetChild (1).gameObject.SetActive (true);
 				coinFromEnemy (100);
 				cheerSFX.Play ();
 			}
-			else if(sortedKills[0]==sortedKills[1]){
+			else if(GameManager.isDuo ? myTeamScore == enemyTeamScore : getPlayerKills () == resultDict.First ().Value){
 				winLoseGame.transform.GetChild (2).gameObject.SetActive (true);
 				cheerSFX.Play ();
 			}

@@ -44,9 +44,7 @@ public class arrowPointer : MonoBehaviour
             int length = Enemies.Count;
             if (length > 0)
             {
-                // Distances are compared squared, so this cap equals 1000 units. If no enemy is
-                // nearer, closestIndex keeps its previous value.
-                float closestDist = 1000000f;
+                float closestDist = float.MaxValue;
                 float distChecking;
                 for (var i = 0; i < length; i++)//find index of closest enemy in the list
                 {

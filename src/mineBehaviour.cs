@@ -11,11 +11,14 @@ public class mineBehaviour : MonoBehaviour {
     public TargetLayer targetlayer = TargetLayer.RCC;
     public float damage = 40f;
     public GameObject Exp;
+    bool exploded;
 
     void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.layer == LayerMask.NameToLayer(targetlayer.ToString()))
+        // Several trigger entries can arrive in one frame, before the Destroy takes effect.
+        if (!exploded && other.gameObject.layer == LayerMask.NameToLayer(targetlayer.ToString()))
         {
+            exploded = true;
             Rigidbody rb = other.transform.root.GetComponent<Rigidbody>();
             if (rb != null && rb.GetComponent<HealthControl>() != null)
             {

@@ -8,6 +8,13 @@ using Xunit;
 
 public class JobTests
 {
+    // What fog the camera renders with.
+    class FogSeen : MonoBehaviour
+    {
+        public bool fog;
+        void OnPreRender() { fog = RenderSettings.fog; }
+    }
+
     static int Score(GameObject enemy) { return enemy.GetComponent<EnemyCounter>().enemyScore; }
 
     [Fact]
@@ -39,6 +46,21 @@ public class JobTests
         Play.Run(5.1f);
         Assert.False(Play.Shown("BetweenWaveTimerPanel"));
         Assert.Equal("6", Play.Text("EnemiesLeftText"));
+
+        Play.Enemies[0].GetComponent<EnemyCounter>().enemyScore = 4;
+        Play.Hurt(Play.Enemies[0], 100);
+        Play.Run(0.1f);
+        Assert.Equal(4, Play.Enemies.Length);
+        for (int wave = 2; wave <= 3; wave++)
+        {
+            while (Play.Enemies.Length > 0)
+            {
+                foreach (GameObject e in Play.Enemies) Play.Hurt(e, 100);
+                Play.Run(0.1f);
+            }
+            Play.Run(5.1f);
+        }
+        Assert.True(Play.Shown("GameOverPanel"));
     }
 
     [Fact]
@@ -84,6 +106,10 @@ public class JobTests
         Play.Run(1);
         Assert.Null(crosshair.targetAimLocked());
         Assert.Equal(new Vector2(0, 50), crosshair.GetComponent<RectTransform>().anchoredPosition);
+
+        for (int i = 0; i < enemies.Length; i++) Play.Place(enemies[i], 0, i == 0 ? -1200 : 1500 + 100 * i);
+        Play.Run(0.1f);
+        Assert.True(Vector3.Dot(arrow.forward, (enemies[0].transform.position - arrow.position).normalized) > 0.99f);
     }
 
     [Fact]
@@ -344,6 +370,11 @@ public class JobTests
         Assert.True(Play.Shown("Win"));
         Assert.Equal("You", Play.Text("Player1_N"));
         Assert.Equal("1", Play.Text("Player1_S"));
+
+        Play.Launch("duo", 0.1f);
+        PhotonNetwork.Join("Player2", new ExitGames.Client.Photon.Hashtable { { "Name", "Mate" }, { "Kills", 2 }, { "Team", 1 } });
+        Object.FindObjectOfType<WaveSpawner>().GameOver();
+        Assert.True(Play.Shown("Win"));
     }
 
     [Fact]
@@ -396,9 +427,10 @@ public class JobTests
 
         Play.Launch("solo", 1);
         Assert.Equal("50", Play.Text("FPS"));
-        Assert.True(RenderSettings.fog);
+        FogSeen seen = Object.FindObjectOfType<FogLayer>().gameObject.AddComponent<FogSeen>();
         Play.Player.transform.position = new Vector3(100, 0, 100);
         Play.Run(0.02f);
+        Assert.True(seen.fog);
         Transform cam = CarCamera.instance.transform;
         Assert.Equal(new Vector3(100, 5, 88).ToString(), cam.position.ToString());
         Assert.True(Vector3.Dot(cam.forward, (Play.Player.transform.position - cam.position).normalized) > 0.999f);

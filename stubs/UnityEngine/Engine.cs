@@ -112,7 +112,6 @@ namespace UnityEngine
             try { builders[name](); }
             finally { loading = false; }
             Flush();
-            DoDestroys(true);
         }
 
         // What OnDestroy spawns while a scene closes goes with it, unwoken.
