@@ -88,7 +88,7 @@ namespace UnityEngine
                 foreach (Component c in cam.gameObject.components.ToList()) Send(c, "OnPreRender");
                 foreach (Component c in cam.gameObject.components.ToList()) Send(c, "OnPostRender");
             }
-            DoDestroys(false);
+            DoDestroys();
             inFrame = false;
             if (sceneToLoad != null)
             {
@@ -255,11 +255,11 @@ namespace UnityEngine
             if (obj != null) destroys.Add(new KeyValuePair<double, Object>(Time.timeD + t, obj));
         }
 
-        static void DoDestroys(bool onlyNow)
+        static void DoDestroys()
         {
             foreach (var d in destroys.ToList())
             {
-                if (onlyNow ? d.Key > Time.timeD : d.Key > Time.timeD + 1e-6) continue;
+                if (d.Key > Time.timeD + 1e-6) continue;
                 destroys.Remove(d);
                 if (d.Value is GameObject g) DestroyNow(g);
                 else if (d.Value is Component c && !c.destroyed)
