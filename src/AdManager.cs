@@ -37,14 +37,15 @@ public class AdManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// A second AdManager is destroyed in Awake, but Start still runs that frame.
-		if (instance != this) return;
 
 		string appId = "YOUR_ADMOB_APP_ID";
 
 		MobileAds.Initialize (appId);
 
         isRevive = false;
+		// A second AdManager is destroyed in Awake, but Start still runs that frame: it only
+		// clears isRevive on the scene load.
+		if (instance != this) return;
 		rewardBasedVideo = RewardBasedVideoAd.Instance;
 		rewardBasedVideo.OnAdRewarded += this.HandleRewardBasedVideoRewarded;
 		rewardBasedVideo.OnAdClosed += this.HandleRewardBasedVideoClosed;
