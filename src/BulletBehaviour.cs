@@ -94,7 +94,7 @@ public class BulletBehaviour : MonoBehaviour
     {
         // Clears leftover velocity when the bullet is reused; the shooter sets the new velocity
         // afterwards.
-        GetComponent<Rigidbody>().velocity = transform.forward * 00f;
+        GetComponent<Rigidbody>().velocity = Vector3.zero;
         // Deactivation stops running coroutines, so each reuse from the pool restarts the lifetime
         // timer.
         StartCoroutine(maxTimeForBullet());
@@ -103,14 +103,14 @@ public class BulletBehaviour : MonoBehaviour
     void hitSomething()
     {
         //play particle
-        ExpInsta.transform.position = transform.position; ;
+        ExpInsta.transform.position = transform.position;
         ExpInsta.SetActive(true);
         ExplosionPrefab.Play();
         // play audio
         ExplosionAudio.Play();
 
         //stop and disable this bullet
-        GetComponent<Rigidbody>().velocity = transform.forward * 0;
+        GetComponent<Rigidbody>().velocity = Vector3.zero;
         // Deactivating hands the bullet back to the pool, while the explosion instance stays
         // active to finish playing.
         gameObject.SetActive(false);
