@@ -168,13 +168,10 @@ public class AdManager : MonoBehaviour {
         }
         else
         {
-            string type = args.Type;
-            double amount = args.Amount;
-
             int coins = PlayerPrefs.GetInt("Coins", 0);
 
             // Amount is a double and the cast truncates, so 10.9 gives 10 coins.
-            coins += (int)amount;
+            coins += (int)args.Amount;
 
             PlayerPrefs.SetInt("Coins", coins);
 

@@ -84,7 +84,7 @@ public class GameManager : MonoBehaviour
 
             _player.GetComponent<PhotonView>().owner.SetCustomProperties(PlayerCustomProperties);
 
-            _player.GetComponent<PhotonView>().RPC("ChangeName", PhotonTargets.All, SystemInfo.deviceUniqueIdentifier.ToString());
+            _player.GetComponent<PhotonView>().RPC("ChangeName", PhotonTargets.All, SystemInfo.deviceUniqueIdentifier);
 
             // Missing skin keys are sent as empty strings so every client receives all three
             // arguments.

@@ -426,8 +426,6 @@ public class WaveSpawner : MonoBehaviour {
 
 		PhotonPlayer[] players = PhotonNetwork.playerList;
 		Dictionary<string, int> dict = new Dictionary<string, int>();
-		string[] sortedPlayers = new string[ players.Length];
-		int[] sortedKills = new int[ players.Length];
 
 		for (int i = 0; i < players.Length; i++) {
 			// Each player must already carry "Name" and "Kills" properties; a missing one fails

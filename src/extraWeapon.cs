@@ -89,7 +89,7 @@ public class extraWeapon : MonoBehaviour {
                     break;
                 case 4:
                 //bomb
-                    Temporary_Rocket_Handler = Instantiate(Bomb, Weapon_Emitter.transform.position, Weapon_Emitter.transform.rotation) as GameObject;
+                    Temporary_Rocket_Handler = Instantiate(Bomb, Weapon_Emitter.transform.position, Weapon_Emitter.transform.rotation);
                     // Launch speed is the emitter's forward direction times Bomb_Forward_Force,
                     // e.g. force 20 gives 20 units per second.
                     Temporary_Rocket_Handler.GetComponent<Rigidbody>().velocity = Weapon_Emitter.transform.forward * Bomb_Forward_Force;

@@ -28,7 +28,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type;
         public double Amount;
     }
 
@@ -75,7 +74,7 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdClosed;
         bool loaded, showing;
         // The reward configured for the ad unit.
-        public static Reward reward = new Reward { Type = "coins", Amount = 50 };
+        public static Reward reward = new Reward { Amount = 50 };
 
         public static RewardBasedVideoAd Instance { get; private set; } = new RewardBasedVideoAd();
         static RewardBasedVideoAd() { Engine.onReset += () => Instance = new RewardBasedVideoAd(); }
