@@ -34,8 +34,8 @@ public class BombBehaviour : MonoBehaviour
         if (exploded) return;
         // At most 15 colliders are returned; any beyond that are ignored.
         Collider[] hitColliders = new Collider[15];
-        int hitit = Physics.OverlapSphereNonAlloc(transform.position, ExplosionRadius, hitColliders, layerM12);
-        for (int i = 0; i < hitit; i++)
+        int hitCount = Physics.OverlapSphereNonAlloc(transform.position, ExplosionRadius, hitColliders, layerM12);
+        for (int i = 0; i < hitCount; i++)
         {
             // Enum member names must match layer names exactly, because they are looked up by
             // name.

@@ -277,10 +277,10 @@ public class GameManager : MonoBehaviour
         flipButton.GetComponent<Button>().interactable = true;
     }
 
-    void OnPhotonPlayerDisconnected(PhotonPlayer newPlayer)
+    void OnPhotonPlayerDisconnected(PhotonPlayer otherPlayer)
     {
         // Compared by nickname, which was set to "Player" plus playerID in Awake.
-        if (newPlayer.NickName == myNickName)
+        if (otherPlayer.NickName == myNickName)
         {
             PhotonNetwork.Disconnect();
             AdManager.instance.showBanner();

@@ -443,9 +443,9 @@ public class WaveSpawner : MonoBehaviour {
 	public void GameOver(){
 		AdManager.instance.showInterAD ();
 		if (GameManager.isMultiplayer) {
-			GameObject[] kills = GameObject.FindGameObjectsWithTag ("Player");
-			for (int i = 0; i < kills.Length; i++) {
-				kills [i].GetComponent<RCC_CarControllerV3> ().KillEngine ();
+			GameObject[] cars = GameObject.FindGameObjectsWithTag ("Player");
+			for (int i = 0; i < cars.Length; i++) {
+				cars [i].GetComponent<RCC_CarControllerV3> ().KillEngine ();
 			}
 
 			gamePanel.SetActive (false);

@@ -22,7 +22,7 @@ public class crosshairBehaviour : MonoBehaviour {
     private List<GameObject> Enemies = new List<GameObject>();
     public Camera cam;
     public float aimSpeed = 5f;
-    GameObject P;
+    GameObject Player;
     int closestIndex;
     bool enemyExist;
     RectTransform crossRect;
@@ -45,12 +45,12 @@ public class crosshairBehaviour : MonoBehaviour {
                 // Start returns once the local player is found, so nothing after this loop runs in
                 // multiplayer.
                 if (player.GetComponent<PhotonView>().isMine) {
-                    P = player;
+                    Player = player;
                     return;
                 }
             }
         }
-        else { P = GameObject.FindGameObjectWithTag("Player"); }
+        else { Player = GameObject.FindGameObjectWithTag("Player"); }
 
     }
 	
@@ -66,13 +66,13 @@ public class crosshairBehaviour : MonoBehaviour {
             float DistFromPlayer;
             for(int i=0;i<Enemies.Count;i++)
             {
-                 DirFromPlayer = P.transform.InverseTransformPoint(Enemies[i].transform.position);
+                 DirFromPlayer = Player.transform.InverseTransformPoint(Enemies[i].transform.position);
                 
                 // Only enemies at least 5 units ahead and within 20 units to either side in the
                 // player's local space can be aimed at.
                 if (DirFromPlayer.z > 5f &&(DirFromPlayer.x<20f && DirFromPlayer.x > -20f))
                 {
-                    DistFromPlayer = (Enemies[i].transform.position - P.transform.position).sqrMagnitude;
+                    DistFromPlayer = (Enemies[i].transform.position - Player.transform.position).sqrMagnitude;
                     if (DistFromPlayer < MinDist)
                     {
                         found = true;
@@ -124,7 +124,7 @@ public class crosshairBehaviour : MonoBehaviour {
             foreach (GameObject player in players)
             {
                 // In duo mode teammates are left out by comparing teams with the local player.
-                if (!player.GetComponent<PhotonView>().isMine && player.GetComponent<PhotonPlayerScript>().myTeam != P.GetComponent<PhotonPlayerScript>().myTeam)
+                if (!player.GetComponent<PhotonView>().isMine && player.GetComponent<PhotonPlayerScript>().myTeam != Player.GetComponent<PhotonPlayerScript>().myTeam)
                 {
                     Enemies.Add(player);
                 }

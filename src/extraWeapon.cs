@@ -17,8 +17,8 @@ public class extraWeapon : MonoBehaviour {
     public Sprite MinePNG;
     public Sprite BombPNG;
 
-    GameObject PlayerPos;
-    GameObject Temporary_Rocket_Handler;
+    GameObject Player;
+    GameObject Temporary_Bomb_Handler;
     public int weaponPicked;
 
 
@@ -35,18 +35,18 @@ public class extraWeapon : MonoBehaviour {
                 // so fired weapons come from the local car.
                 if(p.GetComponent<PhotonView>().owner.NickName == PhotonNetwork.player.NickName)
                 {
-                    PlayerPos = p;
+                    Player = p;
                     // The first child of the player is taken as the point and direction the bomb
                     // leaves from.
-                    Weapon_Emitter = PlayerPos.transform.GetChild(0).transform.gameObject;
+                    Weapon_Emitter = Player.transform.GetChild(0).transform.gameObject;
                     break;
                 }
             }
         }
         else
         {
-            PlayerPos = GameObject.FindGameObjectWithTag("Player");
-            Weapon_Emitter = PlayerPos.transform.GetChild(0).transform.gameObject;
+            Player = GameObject.FindGameObjectWithTag("Player");
+            Weapon_Emitter = Player.transform.GetChild(0).transform.gameObject;
         }
 
         // Stays disabled until changeSprite is called after a pickup.
@@ -60,17 +60,17 @@ public class extraWeapon : MonoBehaviour {
             {
                 // The bomb goes as its own RPC carrying the launch force, so every client fires it
                 // with the same speed.
-                PlayerPos.GetComponent<PhotonView>().RPC("BombOnline", PhotonTargets.All, Bomb_Forward_Force);
+                Player.GetComponent<PhotonView>().RPC("BombOnline", PhotonTargets.All, Bomb_Forward_Force);
             }
             else
             {
                 // Traps are sent by index to all clients, including this one, which spawn them.
-                PlayerPos.GetComponent<PhotonView>().RPC("extraWeapon", PhotonTargets.All, weaponPicked);
+                Player.GetComponent<PhotonView>().RPC("extraWeapon", PhotonTargets.All, weaponPicked);
             }
         }
         else
         {
-            var playerPos = PlayerPos.transform.position;
+            var playerPos = Player.transform.position;
             switch (weaponPicked)
             {
                 case 0:
@@ -89,11 +89,11 @@ public class extraWeapon : MonoBehaviour {
                     break;
                 case 4:
                 //bomb
-                    Temporary_Rocket_Handler = Instantiate(Bomb, Weapon_Emitter.transform.position, Weapon_Emitter.transform.rotation);
+                    Temporary_Bomb_Handler = Instantiate(Bomb, Weapon_Emitter.transform.position, Weapon_Emitter.transform.rotation);
                     // Launch speed is the emitter's forward direction times Bomb_Forward_Force,
                     // e.g. force 20 gives 20 units per second.
-                    Temporary_Rocket_Handler.GetComponent<Rigidbody>().velocity = Weapon_Emitter.transform.forward * Bomb_Forward_Force;
-                    Temporary_Rocket_Handler.GetComponent<BombBehaviour>().targetlayer = BombBehaviour.TargetLayer.RCC;
+                    Temporary_Bomb_Handler.GetComponent<Rigidbody>().velocity = Weapon_Emitter.transform.forward * Bomb_Forward_Force;
+                    Temporary_Bomb_Handler.GetComponent<BombBehaviour>().targetlayer = BombBehaviour.TargetLayer.RCC;
                     break;
             }
         }
